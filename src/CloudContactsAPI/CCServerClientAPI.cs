@@ -53,9 +53,7 @@ namespace CloudContactsAPI
         loginJSON.partner = partner;
         loginJSON.mode = mode.ToString();
 
-        // ASCII encoding turns any non-ASCII character in the credentials into '?' before it is
-        // sent.
-        ASCIIEncoding encoding = new ASCIIEncoding();
+        UTF8Encoding encoding = new UTF8Encoding();
         Byte[] postBytes = encoding.GetBytes(loginJSON.ToString());
 
         httpWebRequest.ContentLength = postBytes.Length;
@@ -109,7 +107,7 @@ namespace CloudContactsAPI
         httpWebRequest.ContentType = "application/json";
         try
         {
-          ASCIIEncoding encoding = new ASCIIEncoding();
+          UTF8Encoding encoding = new UTF8Encoding();
           Byte[] postBytes = encoding.GetBytes(contactObject.ToString());
           httpWebRequest.Headers.Add(HttpRequestHeader.Authorization, "Bearer " + _bearer);
           httpWebRequest.ContentLength = postBytes.Length;
@@ -159,7 +157,7 @@ namespace CloudContactsAPI
         }
         else
         {
-          Reason = _rm.GetString("ap_responseIsNull");
+          Reason = _rm.GetString("api_responseIsNull");
           return HttpStatusCode.ExpectationFailed;
         }
       }
@@ -373,7 +371,7 @@ namespace CloudContactsAPI
             // Grows the array by one for each contact, which copies it each time. For 1000
             // contacts that is 1000 resizes.
             Array.Resize(ref lines, lines.Length+1);
-            lines[lines.Length - 1] = item.CSV(seperator)+Environment.NewLine;
+            lines[lines.Length - 1] = item.CSV(seperator);
           }
           // skip moves by the number actually returned. For example, pages of 200, 200 and 37 give
           // skips of 0, 200 and 400.
