@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using CloudContactsAPI;
 using CloudContactsDesktop.Properties;
@@ -54,7 +55,11 @@ namespace CloudContactsDesktop.Tests
 			{
 				using (var client = closer.AcceptTcpClient())
 				{
-					client.GetStream().Read(new byte[65536], 0, 65536);
+					// Reads the whole request, its "{}" body last, and closes with no answer.
+					var buffer = new byte[4096];
+					string request = "";
+					int read;
+					while (!request.EndsWith("{}") && (read = client.GetStream().Read(buffer, 0, buffer.Length)) > 0) request += Encoding.UTF8.GetString(buffer, 0, read);
 				}
 			});
 			var api = new CCServerClientAPI(new Uri("http://localhost:" + ((IPEndPoint)closer.LocalEndpoint).Port + "/"));
