@@ -58,7 +58,7 @@ namespace CloudContactsAPI
 
         httpWebRequest.ContentLength = postBytes.Length;
         httpWebRequest.Method = "POST";
-        httpWebRequest.GetRequestStream().Write(postBytes, 0, postBytes.Length);
+        using (var stream = httpWebRequest.GetRequestStream()) stream.Write(postBytes, 0, postBytes.Length);
 
         var response = (HttpWebResponse)httpWebRequest.GetResponse();
         Console.WriteLine("Content length is {0}", response.ContentLength);
@@ -67,9 +67,10 @@ namespace CloudContactsAPI
         if (response.StatusCode == HttpStatusCode.OK)
         {
           StreamReader Reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-          dynamic json = JsonConvert.DeserializeObject(Reader.ReadToEnd());
+          string text = Reader.ReadToEnd();
           response.Close();
           Reader.Close();
+          dynamic json = JsonConvert.DeserializeObject(text);
           // The response must carry an access_token property. If it does not, the exception lands
           // in the general catch and gives ExpectationFailed.
           _bearer = json.access_token.ToString();
@@ -77,6 +78,7 @@ namespace CloudContactsAPI
         }
         else
         {
+          response.Close();
           return response.StatusCode;
         }
       }
@@ -84,7 +86,9 @@ namespace CloudContactsAPI
       {
         if (ex.Response != null)
         {
-          return (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          var sc = (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          ex.Response.Close();
+          return sc;
         }
         else return HttpStatusCode.ExpectationFailed;
       }
@@ -112,7 +116,7 @@ namespace CloudContactsAPI
           httpWebRequest.Headers.Add(HttpRequestHeader.Authorization, "Bearer " + _bearer);
           httpWebRequest.ContentLength = postBytes.Length;
           httpWebRequest.Method = "POST";
-          httpWebRequest.GetRequestStream().Write(postBytes, 0, postBytes.Length);
+          using (var stream = httpWebRequest.GetRequestStream()) stream.Write(postBytes, 0, postBytes.Length);
         }
         catch (Exception ex)
         {
@@ -127,15 +131,17 @@ namespace CloudContactsAPI
         if (response.StatusCode == HttpStatusCode.OK)
         {
           StreamReader Reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-          dynamic json = JsonConvert.DeserializeObject(Reader.ReadToEnd());
+          string text = Reader.ReadToEnd();
           response.Close();
           Reader.Close();
+          dynamic json = JsonConvert.DeserializeObject(text);
           Reason = _rm.GetString("api_created");
           return response.StatusCode;
         }
         else
         {
           Reason = _rm.GetString("api_responsenotok");
+          response.Close();
           return response.StatusCode;
         }
       }
@@ -192,7 +198,9 @@ namespace CloudContactsAPI
         }
         if (ex.Response != null)
         {
-          return (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          var sc = (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          ex.Response.Close();
+          return sc;
         }
         else return HttpStatusCode.ExpectationFailed;
       }
@@ -214,7 +222,7 @@ namespace CloudContactsAPI
         callback(_rm.GetString("api_purgestart"));
         RootObject results;
         // Always fetches the first page with skip 0, since deleted contacts drop out of the list.
-        // A fetch error also returns 0 and ends the loop quietly.
+        // A fetch error also returns 0 and ends the loop, and leaves results null.
         while (Contacts(out results) > 0)//while contacts returned, keep going - if errors, stop
         {
           callback(string.Format(_rm.GetString("api_foundcount"), results.data.Count));
@@ -244,6 +252,7 @@ namespace CloudContactsAPI
           // no deletions stops the loop.
           if (deletedCnt == 0) break;
         }
+        if (results == null) return HttpStatusCode.ExpectationFailed;
         callback(_rm.GetString("api_purge_complete"));
         return HttpStatusCode.OK;
       }
@@ -271,8 +280,8 @@ namespace CloudContactsAPI
     }
 
     /// <summary>
-    /// Returns the number of contacts on this page, and 0 on any failure. In that case results may
-    /// be null, so callers cannot tell an empty list from an error.
+    /// Returns the number of contacts on this page, and 0 on any failure. A failed request leaves
+    /// results null, which an empty list does not.
     /// </summary>
     public int Contacts(out RootObject results, int limit = 200, int skip = 0)
     {
@@ -286,9 +295,9 @@ namespace CloudContactsAPI
         var response = (HttpWebResponse)httpWebRequest.GetResponse();
         StreamReader Reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
         string s = Reader.ReadToEnd();
-        results = JsonConvert.DeserializeObject<RootObject>(s);
         response.Close();
         Reader.Close();
+        results = JsonConvert.DeserializeObject<RootObject>(s);
         int count = 0;
         // A null body, such as the JSON text "null", deserializes to null.
         if (results != null)
@@ -305,6 +314,7 @@ namespace CloudContactsAPI
       catch (WebException ex)
       {
         var sc = ex.Response;
+        if (sc != null) sc.Close();
         return 0;
       }
       catch (Exception ex)
@@ -337,7 +347,9 @@ namespace CloudContactsAPI
         Contact = "{}";
         if (ex.Response != null)
         {
-          return (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          var sc = (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          ex.Response.Close();
+          return sc;
         }
         else return HttpStatusCode.ExpectationFailed;
       }
@@ -361,8 +373,7 @@ namespace CloudContactsAPI
         callback(_rm.GetString("api_export_starting"));
         RootObject results;
         int skip = 0;
-        // A failed page request also returns 0, so the lines gathered so far are still written and
-        // OK is returned.
+        // A failed page request also returns 0 and leaves results null; then nothing is written.
         while (Contacts(out results, 200, skip) > 0)//while contacts returned, keep going - if errors, stop
         {
           callback(string.Format(_rm.GetString("api_foundcount"), results.data.Count));
@@ -377,6 +388,7 @@ namespace CloudContactsAPI
           // skips of 0, 200 and 400.
           skip += results.data.Count;
         }
+        if (results == null) return HttpStatusCode.ExpectationFailed;
         callback(_rm.GetString("api_export_complete"));
         System.IO.File.WriteAllLines(fname, lines);
         return HttpStatusCode.OK;
@@ -398,9 +410,9 @@ namespace CloudContactsAPI
 
     /// <summary>
     /// Writes four rows in this order: localized column headings, the API field names, and two
-    /// sample contacts. Any file error is swallowed, so the caller gets no sign of failure.
+    /// sample contacts. Returns false when the file cannot be written.
     /// </summary>
-    internal static void GenerateCSVImportTemplate(string fname, char seperator = ';')
+    internal static bool GenerateCSVImportTemplate(string fname, char seperator = ';')
     {
       RootObject results=new RootObject();
       contact headingRow = new contact();
@@ -482,10 +494,11 @@ namespace CloudContactsAPI
         // WriteAllLines adds a line ending after each element.
         var lines = fileText.Split(new[] { Environment.NewLine },StringSplitOptions.None);
         System.IO.File.WriteAllLines(fname, lines);
+        return true;
       }
       catch
       {
-        
+        return false;
       }
     }
   }

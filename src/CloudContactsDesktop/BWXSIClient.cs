@@ -51,6 +51,7 @@ namespace CloudContactsDesktop
 				callback(String.Format(_rm.GetString("BWXSI_startretrieval"), directory));
 
 				int start = 1;
+				int held = contactList.data.Count;
 				// Page size; pages start at 1, 51, 101 and so on.
 				int records = 50;
 
@@ -68,13 +69,11 @@ namespace CloudContactsDesktop
 				while (response != null && cont == true)
 				{
 					//process response
-					cont = ProcessResponse(directory, response, contactList);
+					cont = ProcessResponse(directory, response, contactList, held);
 					if (cont == true)
 					{
 						start += records;
-						// The message uses a fixed 50 rather than records, so the two must change
-						// together.
-						callback(String.Format(string.Format(_rm.GetString("BWXSI_retrieving"), start, start + 50)));
+						callback(String.Format(string.Format(_rm.GetString("BWXSI_retrieving"), start, start + records - 1)));
 						str = String.Format(urlSkeleton, server, xsiactions, username, directory, start, records);
 						response = XsiRequest(str);
 					}
@@ -83,8 +82,9 @@ namespace CloudContactsDesktop
 				callback(String.Format(_rm.GetString("BWXSI_total"), contactList.data.Count));
 				return contactList.data.Count;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				callback(_rm.GetString("ExceptionInformation") + ex.Message);
 			}
 			return 0;
 		}
@@ -112,9 +112,10 @@ namespace CloudContactsDesktop
 		}
 
 		/// <summary>
-		/// Entries from any directory other than EntCommon are tagged GrpCommon.
+		/// Entries from any directory other than EntCommon are tagged GrpCommon. held is the number of
+		/// entries contactList held before this directory's first page.
 		/// </summary>
-		private bool ProcessResponse(string directory, XmlDocument response, RootObject contactList)
+		private bool ProcessResponse(string directory, XmlDocument response, RootObject contactList, int held)
 		{
 			var totalAvailable = GetIntvalue(response, "totalAvailableRecords", 0);
 			var returned = GetIntvalue(response, "numberOfRecords", 0);
@@ -141,9 +142,7 @@ namespace CloudContactsDesktop
 					contactList.data.Add(c);
 				}
 			}
-			// Compares against the whole list count, so entries already in contactList before the
-			// call shorten paging; with 120 available and 100 held, one more page is fetched.
-			return (totalAvailable - contactList.data.Count) > 0;
+			return (totalAvailable - (contactList.data.Count - held)) > 0;
 		}
 
 		/// <summary>

@@ -182,21 +182,22 @@ namespace CloudContactsDesktop
 		{
 			var api = SignIn();
 			if (api == null) return;
-			if (MessageBox.Show(Resources.AreYouSurePurge, Resources.AppName, MessageBoxButtons.YesNo) == DialogResult.Yes) api.Purge(Log);
+			if (MessageBox.Show(Resources.AreYouSurePurge, Resources.AppName, MessageBoxButtons.YesNo) != DialogResult.Yes) return;
+			var status = api.Purge(Log);
+			if (status != HttpStatusCode.OK) Log(Resources.ResultsString + status);
 		}
 
 		private void Export()
 		{
 			var api = SignIn();
 			if (api == null) return;
-			api.ExportCSV(csvFile.Text, Log);
-			Log(Resources.exportfinished);
+			var status = api.ExportCSV(csvFile.Text, Log);
+			Log(status == HttpStatusCode.OK ? Resources.exportfinished : Resources.ResultsString + status);
 		}
 
 		internal void Template()
 		{
-			CCServerClientAPI.GenerateCSVImportTemplate(csvFile.Text);
-			Log(Resources.templatecreatedmessage);
+			Log(CCServerClientAPI.GenerateCSVImportTemplate(csvFile.Text) ? Resources.templatecreatedmessage : Resources.ErroropeningFileString + csvFile.Text);
 		}
 
 		/// <summary>

@@ -114,6 +114,9 @@ namespace CloudContactsDesktop.Tests
 				Assert.Equal(HttpStatusCode.OK, api.Purge(log.Add));
 				Assert.Equal(0, api.Contacts(out results));
 				Assert.Equal(Resources.api_purge_complete, log.Last());
+				log.Clear();
+				Assert.Equal(HttpStatusCode.ExpectationFailed, new CCServerClientAPI(new Uri(standIn.Url)).Purge(log.Add));
+				Assert.DoesNotContain(Resources.api_purge_complete, log);
 			}
 		}
 
@@ -129,6 +132,9 @@ namespace CloudContactsDesktop.Tests
 				var expected = Enumerable.Range(1, 205).Select(i => new contact { id = "" + i, name = "Contact " + i, phone1 = "" + (2000 + i) }.CSV(';'));
 				Assert.Equal(expected, File.ReadAllLines(file));
 				File.Delete(file);
+				// The server stops after the first page: nothing is written and the export fails.
+				Assert.Equal(HttpStatusCode.ExpectationFailed, api.ExportCSV(file, s => { if (s == string.Format(Resources.api_foundcount, 200)) standIn.Dispose(); }));
+				Assert.False(File.Exists(file));
 			}
 		}
 
@@ -146,6 +152,7 @@ namespace CloudContactsDesktop.Tests
 				Assert.Equal(3, xsi.GetDirectory(BWXSIClient.GrpCommon, group, s => { }));
 				Assert.Equal(new[] { "1061", "1062", "1063" }, group.data.Select(c => c.phone1));
 				Assert.All(group.data, c => Assert.Equal(BWXSIClient.GrpCommon, c.contact_type));
+				Assert.Equal(120, xsi.GetDirectory(BWXSIClient.EntCommon, enterprise, s => { }));
 				var wrong = new BWXSIClient(standIn.Url, "com.broadsoft.xsi-actions", StandIn.User, "wrong");
 				Assert.Equal(0, wrong.GetDirectory(BWXSIClient.EntCommon, new RootObject(), s => { }));
 			}

@@ -17,7 +17,7 @@ namespace CloudContactsDesktop.Tests
 	sealed class StandIn : IDisposable
 	{
 		public const string User = "user";
-		public const string Password = "secret";
+		public const string Password = "sécret";
 		public const string Partner = "partner";
 		public readonly string Url;
 		private readonly ContactsServer server;
