@@ -86,7 +86,7 @@ namespace CloudContactsAPI
       {
         if (ex.Response != null)
         {
-          var sc = (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          var sc = ((HttpWebResponse)ex.Response).StatusCode;
           ex.Response.Close();
           return sc;
         }
@@ -149,7 +149,7 @@ namespace CloudContactsAPI
       {
         if (ex.Response != null)
         {
-          var sc = (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          var sc = ((HttpWebResponse)ex.Response).StatusCode;
           var stream = ex.Response.GetResponseStream();
           string text = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
           Console.WriteLine(text);
@@ -198,7 +198,7 @@ namespace CloudContactsAPI
         }
         if (ex.Response != null)
         {
-          var sc = (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          var sc = ((HttpWebResponse)ex.Response).StatusCode;
           ex.Response.Close();
           return sc;
         }
@@ -260,7 +260,7 @@ namespace CloudContactsAPI
       {
         if (ex.Response != null)
         {
-          return (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          return ((HttpWebResponse)ex.Response).StatusCode;
         }
         else return HttpStatusCode.ExpectationFailed;
       }
@@ -347,7 +347,7 @@ namespace CloudContactsAPI
         Contact = "{}";
         if (ex.Response != null)
         {
-          var sc = (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          var sc = ((HttpWebResponse)ex.Response).StatusCode;
           ex.Response.Close();
           return sc;
         }
@@ -397,7 +397,7 @@ namespace CloudContactsAPI
       {
         if (ex.Response != null)
         {
-          return (HttpStatusCode)((HttpWebResponse)ex.Response).StatusCode;
+          return ((HttpWebResponse)ex.Response).StatusCode;
         }
         else return HttpStatusCode.ExpectationFailed;
       }

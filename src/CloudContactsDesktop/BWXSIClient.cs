@@ -73,7 +73,7 @@ namespace CloudContactsDesktop
 					if (cont == true)
 					{
 						start += records;
-						callback(String.Format(string.Format(_rm.GetString("BWXSI_retrieving"), start, start + records - 1)));
+						callback(String.Format(_rm.GetString("BWXSI_retrieving"), start, start + records - 1));
 						str = String.Format(urlSkeleton, server, xsiactions, username, directory, start, records);
 						response = XsiRequest(str);
 					}
@@ -171,8 +171,7 @@ namespace CloudContactsDesktop
 				}
 				using (r)
 				{
-					Encoding enc = Encoding.UTF8;
-					var reader = new StreamReader(r.GetResponseStream(), enc);
+					var reader = new StreamReader(r.GetResponseStream(), Encoding.UTF8);
 					string text = reader.ReadToEnd();
 					r.Close();
 					XmlDocument doc = new XmlDocument();
