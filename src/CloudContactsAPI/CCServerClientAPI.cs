@@ -313,8 +313,8 @@ namespace CloudContactsAPI
       }
       catch (WebException ex)
       {
-        var sc = ex.Response;
-        if (sc != null) sc.Close();
+        var errorResponse = ex.Response;
+        if (errorResponse != null) errorResponse.Close();
         return 0;
       }
       catch (Exception ex)

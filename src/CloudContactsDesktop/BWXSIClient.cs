@@ -92,20 +92,20 @@ namespace CloudContactsDesktop
 		/// <summary>
 		/// Returns defaultreturn when the tag is absent or its first match is not an integer.
 		/// </summary>
-		private int GetIntvalue(XmlDocument response, string v, int defaultreturn)
+		private int GetIntvalue(XmlDocument response, string tagName, int defaultreturn)
 		{
-			int total = 0;
-			var node = response.GetElementsByTagName(v);
+			int value = 0;
+			var node = response.GetElementsByTagName(tagName);
 
 			if (node != null && node.Count > 0)
 			{
-				//there is a totalAvailableRecords node
-				if (Int32.TryParse(node[0].InnerText, out total) == false)
+				//there is a node with that tag
+				if (Int32.TryParse(node[0].InnerText, out value) == false)
 				{
 					//not an integer value
 					return defaultreturn;
 				}
-				return total;
+				return value;
 			}
 			//no node, hence probably no records
 			return defaultreturn;

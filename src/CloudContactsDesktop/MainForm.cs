@@ -222,20 +222,21 @@ namespace CloudContactsDesktop
 			var lines = File.ReadAllLines(csvFile.Text);
 			for (int i = 0; i < lines.Length; i++)
 			{
-				var f = lines[i].Split(';');
+				var columns = lines[i].Split(';');
 				int id;
-				if (!int.TryParse(f[0], out id))
+				if (!int.TryParse(columns[0], out id))
 				{
 					Log(Resources.SkipingUploadingrecord + (i + 1));
 				}
-				else if (f.Length != 14)
+				else if (columns.Length != 14)
 				{
 					Log(Resources.LogErrorWithLine + (i + 1));
 				}
 				else
 				{
-					contacts.data.Add(new contact { id = f[0], contact_type = f[1], name = f[2], company = f[3], phone1 = f[4], phone2 = f[5],
-						phone3 = f[6], address = f[7], town = f[8], postal_code = f[9], country = f[10], website = f[11], email = f[12], notes = f[13] });
+					contacts.data.Add(new contact { id = columns[0], contact_type = columns[1], name = columns[2], company = columns[3],
+						phone1 = columns[4], phone2 = columns[5], phone3 = columns[6], address = columns[7], town = columns[8],
+						postal_code = columns[9], country = columns[10], website = columns[11], email = columns[12], notes = columns[13] });
 				}
 			}
 			Upload(api, contacts);
