@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using CloudContactsAPI;
 using CloudContactsDesktop.Properties;
@@ -55,11 +56,13 @@ namespace CloudContactsDesktop.Tests
 			{
 				using (var client = closer.AcceptTcpClient())
 				{
-					// Reads the whole request, its "{}" body last, and closes with no answer.
+					// Reads the whole request, its "{}" body last, gives the client time to wait for the answer,
+					// and closes with none.
 					var buffer = new byte[4096];
 					string request = "";
 					int read;
 					while (!request.EndsWith("{}") && (read = client.GetStream().Read(buffer, 0, buffer.Length)) > 0) request += Encoding.UTF8.GetString(buffer, 0, read);
+					Thread.Sleep(1000);
 				}
 			});
 			var api = new CCServerClientAPI(new Uri("http://localhost:" + ((IPEndPoint)closer.LocalEndpoint).Port + "/"));
